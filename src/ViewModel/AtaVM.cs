@@ -1,6 +1,7 @@
 using System;
 using GarriNix.Classes;
 using GarriNix.Services;
+using GarriNix.Model;
 using Xamarin.Forms;
 using System.Collections.ObjectModel;
 using System.Windows.Input;

@@ -1,5 +1,5 @@
 using GarriNix.Interfaces;
-using GarriNix.ViewModels;
+using GarriNix.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
