@@ -185,7 +185,7 @@ namespace GarriNix
             localdocPDF.Close();
             // Same file name mapping as in GerarArquivoWord.
             var nomearquivo = localarquivo.Nome.Replace("&", " ").Replace("\"", "-").Replace("?", "").Replace("<", "-").Replace(">", "-").Replace("#","").Replace("{","(").Replace("}",")").Replace("%"," ").Replace("~","-").Replace("/","-").Replace("\\","-");
-            await DependencyService.Get<ISave>().Save(nomearquivo+".pdf", "application/msword", localmemoryPDF);
+            await DependencyService.Get<ISave>().Save(nomearquivo+".pdf", "application/pdf", localmemoryPDF);
         }
         /// <summary>
         /// Builds the minutes in this order: picture, title, attendee sentence, numbered topics

@@ -8,8 +8,9 @@ using Xamarin.Forms.Platform.Android;
 // then prints the page shown and the minutes that it lists.
 var iniciado = new ManualResetEventSlim();
 Forms.Init();
-MessagingCenter.Subscribe<App>(iniciado, "HomeVMInicio", (app) => iniciado.Set());
-new FormsAppCompatActivity().LoadApplication(new App());
+var app = new App();
+MessagingCenter.Subscribe<App>(iniciado, "HomeVMInicio", (sender) => iniciado.Set());
+new FormsAppCompatActivity().LoadApplication(app);
 iniciado.Wait();
 
 Page pagina = ((NavigationPage)Application.Current.MainPage).CurrentPage;

@@ -447,7 +447,7 @@ namespace GarriNix.ViewModel
         #region Métodos Privados
         /// <summary>
         /// Sets each topic's Indice to its 1-based position and moves its notes along. Unsaved
-        /// notes follow an unsaved topic by the old Indice; saved notes follow a saved topic by
+        /// notes follow their topic by the old Indice; saved notes follow a saved topic by
         /// IDTopico. E.g. deleting the first of three topics turns Indice 2 and 3 into 1 and 2.
         /// </summary>
         void ReenumerarTopicosInformacoes()
@@ -456,7 +456,7 @@ namespace GarriNix.ViewModel
             {
                 for (int iinformacao = 0; iinformacao < ListaInformacoes.Count; iinformacao++)
                 {
-                    if (ListaInformacoes[iinformacao].IndiceTopico == ListaTopicosElemento[itopico].Indice && ListaInformacoes[iinformacao].ID == 0 && ListaTopicosElemento[itopico].ID == 0)
+                    if (ListaInformacoes[iinformacao].IndiceTopico == ListaTopicosElemento[itopico].Indice && ListaInformacoes[iinformacao].ID == 0)
                     {
                         ListaInformacoes[iinformacao].IndiceTopico = itopico + 1;
                     }

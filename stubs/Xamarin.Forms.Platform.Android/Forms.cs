@@ -138,7 +138,21 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>
         /// Sends the app its start, as Android does once the activity is created.
         /// </summary>
-        public void LoadApplication(Application application) => application.SendStart();
+        public void LoadApplication(Application application)
+        {
+            // The platform renders each page that the app shows, which lets the page show alerts.
+            application.DescendantAdded += (sender, e) => Render(e.Element);
+            Render(application.MainPage);
+            application.SendStart();
+        }
+
+        static void Render(Element element)
+        {
+            if (element is Page page)
+                page.IsPlatformEnabled = true;
+            foreach (Element child in ((IElementController)element).LogicalChildren)
+                Render(child);
+        }
 
         /// <summary>
         /// The hardware back button.

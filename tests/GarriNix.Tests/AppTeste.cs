@@ -16,7 +16,7 @@ namespace GarriNix.Tests
     /// Starts the real App on the host stand-in over a fresh data and documents folder, as
     /// Android's MainActivity does, and lets a test use its pages as a user would.
     /// </summary>
-    public abstract class AppTeste
+    public abstract class AppTeste : IDisposable
     {
         protected readonly string Pasta = Directory.CreateTempSubdirectory("garrinix").FullName;
         protected readonly FormsAppCompatActivity Atividade = new FormsAppCompatActivity();
@@ -30,6 +30,8 @@ namespace GarriNix.Tests
             Forms.OpenAlerts.Clear();
         }
 
+        public void Dispose() => Directory.Delete(Pasta, true);
+
         protected HomeVM Home => (HomeVM)Application.Current.Resources["HomeVM"];
         protected AtaVM Ata => (AtaVM)Application.Current.Resources["AtaVM"];
         protected Page Pagina => ((NavigationPage)Application.Current.MainPage).CurrentPage;
@@ -40,8 +42,9 @@ namespace GarriNix.Tests
         protected void Iniciar()
         {
             var iniciado = new ManualResetEventSlim();
-            MessagingCenter.Subscribe<App>(iniciado, "HomeVMInicio", (app) => iniciado.Set());
-            Atividade.LoadApplication(new App());
+            var app = new App();
+            MessagingCenter.Subscribe<App>(iniciado, "HomeVMInicio", (sender) => iniciado.Set());
+            Atividade.LoadApplication(app);
             Assert.True(iniciado.Wait(10000));
             MessagingCenter.Unsubscribe<App>(iniciado, "HomeVMInicio");
         }
