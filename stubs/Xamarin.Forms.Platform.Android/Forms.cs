@@ -141,17 +141,25 @@ namespace Xamarin.Forms.Platform.Android
         public void LoadApplication(Application application)
         {
             // The platform renders each page that the app shows, which lets the page show alerts.
-            application.DescendantAdded += (sender, e) => Render(e.Element);
-            Render(application.MainPage);
+            // Xamarin.Forms reports every element of an added subtree, so one at a time is enough.
+            application.DescendantAdded += (sender, e) => Render(e.Element, false);
+            // A new MainPage is not reported as a descendant, so it is rendered whole.
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    Render(application.MainPage, true);
+            };
+            Render(application.MainPage, true);
             application.SendStart();
         }
 
-        static void Render(Element element)
+        static void Render(Element element, bool subtree)
         {
             if (element is Page page)
                 page.IsPlatformEnabled = true;
-            foreach (Element child in ((IElementController)element).LogicalChildren)
-                Render(child);
+            if (subtree)
+                foreach (Element child in ((IElementController)element).LogicalChildren)
+                    Render(child, true);
         }
 
         /// <summary>

@@ -68,8 +68,8 @@ namespace GarriNix.Tests
         /// <summary>
         /// Taps the only button of the page bound to the command (with the parameter, if given).
         /// </summary>
-        protected void Tocar(System.Windows.Input.ICommand comando, object parametro = null, Element raiz = null) =>
-            Views<Button>(raiz ?? Pagina, b => b.Command == comando && (parametro == null || Equals(b.CommandParameter, parametro))).Single().SendClicked();
+        protected void Tocar(System.Windows.Input.ICommand comando, object parametro = null) =>
+            Views<Button>(Pagina, b => b.Command == comando && (parametro == null || Equals(b.CommandParameter, parametro))).Single().SendClicked();
 
         /// <summary>
         /// Taps a button that asks first, answering the alert with the user's tap.

@@ -101,6 +101,12 @@ namespace GarriNix.Tests
             Tocar(Home.SelecaoLocalizacao);
             Tocar(Home.SalvarLocalizacao);
             Assert.False(Views<Localizacao>(Pagina).Single().IsVisible);
+
+            // The Home page built again still opens the minutes page, whose questions are shown.
+            Tocar(Home.CriacaoAta);
+            Esperar(() => Pagina is Ata);
+            Responder(true, Ata.Voltar);
+            Esperar(() => Pagina is Home);
         }
 
         [Fact]
