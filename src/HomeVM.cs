@@ -336,6 +336,7 @@ namespace GarriNix
             Java.IO.FileInputStream fileInputStreamReader = new Java.IO.FileInputStream(file);
             byte[] bytes = new byte[(int)file.Length()];
             fileInputStreamReader.Read(bytes);
+            fileInputStreamReader.Close();
             return bytes;
         }
         private bool SEAppExiste(Intent intent)

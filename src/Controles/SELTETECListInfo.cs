@@ -2,6 +2,7 @@ using Syncfusion.ListView.XForms;
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace GarriNix.Controles
@@ -21,10 +22,20 @@ namespace GarriNix.Controles
             }
             base.OnPropertyChanging(propertyName);
         }
-
-        void ItemsSourceCollectionChanged(object s, EventArgs e)
+        protected override void OnPropertyChanged(string propertyName = null)
         {
-            (s as ListViewItem).PropertyChanged += Redesenhar;
+            base.OnPropertyChanged(propertyName);
+            // Hooks the new source, so its added items trigger resizes.
+            if (propertyName == ItemsSourceProperty.PropertyName && ItemsSource is INotifyCollectionChanged phones)
+                phones.CollectionChanged += ItemsSourceCollectionChanged;
+        }
+
+        void ItemsSourceCollectionChanged(object s, NotifyCollectionChangedEventArgs e)
+        {
+            // The sender is the collection; the added items are the ones to watch.
+            if (e.NewItems != null)
+                foreach (INotifyPropertyChanged item in e.NewItems.OfType<INotifyPropertyChanged>())
+                    item.PropertyChanged += Redesenhar;
         }
 
         void Redesenhar(object sender, PropertyChangedEventArgs e)

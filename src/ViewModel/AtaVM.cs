@@ -194,9 +194,11 @@ namespace GarriNix.ViewModel
             bool deletar = await Application.Current.MainPage.DisplayAlert("Remover Tópico", "Esta operação removerá o Tópico. Deseja prosseguir?", "Sim", "Não");
             if (deletar)
             {
-                // Removes the selected topic from the editing list; its notes stay in
-                // ListaInformacoes and are hidden because no topic carries their index.
+                // Removes the selected topic and its notes from the editing lists; stored notes
+                // left out of ListaInformacoes are deactivated on save.
                 ListaTopicosElemento.Remove(TopicoElemento);
+                foreach (InformacaoModel localinformacao in ListaInformacoes.Where(l => l.IndiceTopico == TopicoElemento.Indice).ToList())
+                    ListaInformacoes.Remove(localinformacao);
 
                 LimparTopicos();
 

@@ -66,5 +66,6 @@ namespace Java.IO
         readonly Stream _stream;
         public FileInputStream(File file) { _stream = System.IO.File.OpenRead(file.Path); }
         public int Read(byte[] buffer) => _stream.Read(buffer, 0, buffer.Length);
+        public void Close() => _stream.Dispose();
     }
 }

@@ -97,12 +97,16 @@ namespace GarriNix.Tests
             Assert.Equal("Orçamento", Ata.ListaTopicosElemento[1].Texto);
 
             Tocar(Ata.SelecaoTopico, 1);
+            Tocar(Ata.AdicaoInformacao);
             Responder(false, Ata.DelecaoTopico);
             Assert.Equal(3, Ata.ListaTopicosElemento.Count);
             Responder(true, Ata.DelecaoTopico);
             Assert.Equal(new[] { 1, 2 }, Indices);
             Assert.Equal("Orçamento", Ata.ListaTopicosElemento[0].Texto);
             Assert.False(Ata.TopicoSel);
+            // The deleted topic's note goes with it and does not show under the next topic.
+            Tocar(Ata.SelecaoTopico, 1);
+            Assert.Empty(Ata.InformacoesElemento);
         }
 
         [Fact]
@@ -195,13 +199,16 @@ namespace GarriNix.Tests
 
             Tocar(Ata.SelecaoPresenca);
             Responder(true, Ata.DelecaoPresenca, Ata.ListaPresencasElemento[1]);
+            Tocar(Ata.SelecaoTopico, 2);
+            Responder(true, Ata.DelecaoTopico);
             Responder(true, Ata.SalvarArquivo);
             Esperar(() => Pagina is Home);
 
             Iniciar();
             Assert.False(App.ArquivoPresencas.Single(p => p.Nome == "Rui").Ativo);
             Assert.True(App.ArquivoPresencas.Single(p => p.Nome == "Ana").Ativo);
-            Assert.Equal(2, App.ArquivoTopicos.Count(t => t.Ativo));
+            Assert.Equal("Tópico 1", App.ArquivoTopicos.Single(t => t.Ativo).Texto);
+            Assert.Equal(new[] { "Nota 1" }, App.ArquivoInformacoes.Where(n => n.Ativo).Select(n => n.Texto));
         }
 
         [Fact]
