@@ -16,7 +16,7 @@ namespace GarriNix.Helpers
         /// Lazy builds the resource manager once, on first lookup.
         /// </summary>
         private static readonly Lazy<ResourceManager> resmgr = new Lazy<ResourceManager>(() =>
-            new ResourceManager("GarriNix.Languages.Resources.AppResources", typeof(TranslateExtension).GetTypeInfo().Assembly));
+            new ResourceManager(ResourceId, typeof(TranslateExtension).GetTypeInfo().Assembly));
 
         public string Text { get; set; }
 
