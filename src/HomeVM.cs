@@ -232,9 +232,9 @@ namespace GarriNix
             }
 
             var localparaparticipa = localsectionword.AddParagraph();
-            var localparticipawrod = localparaparticipa.AppendText("Reunião da Organização Exemplo - Núcleo Central - Diretoria " + Usuario.Diretoria + ", realizada no dia " + localarquivo.Data + " às " + localarquivo.Inicio + " com a presença de " + strPresentes);
+            var localparticipawrd = localparaparticipa.AppendText("Reunião da Organização Exemplo - Núcleo Central - Diretoria " + Usuario.Diretoria + ", realizada no dia " + localarquivo.Data + " às " + localarquivo.Inicio + " com a presença de " + strPresentes);
 
-            localparticipawrod.CharacterFormat.Font = new Font(FonteSelecionada, Usuario.FonteTamanho);
+            localparticipawrd.CharacterFormat.Font = new Font(FonteSelecionada, Usuario.FonteTamanho);
             localsectionword.AddParagraph();
             var localparaparticipb = localsectionword.AddParagraph();
             var localparticipawrdb = localparaparticipb.AppendText("A seguinte pauta foi discutida:");
@@ -251,9 +251,9 @@ namespace GarriNix
                 // Numbering continues from the previous topic, so topics read 1, 2, 3 even with
                 // bullet and empty paragraphs between them.
                 localparatopico.ListFormat.ContinueListNumbering();
-                IWTextRange localtximpedido = localparatopico.AppendText(listaTopico[i].Texto+":");
-                localtximpedido.CharacterFormat.Font = new Font(FonteSelecionada, Usuario.FonteTamanho);
-                localtximpedido.CharacterFormat.Bold=true;
+                IWTextRange localtxtopico = localparatopico.AppendText(listaTopico[i].Texto+":");
+                localtxtopico.CharacterFormat.Font = new Font(FonteSelecionada, Usuario.FonteTamanho);
+                localtxtopico.CharacterFormat.Bold=true;
 
                 //escrita informações
                 var listaInformacoes = new List<InformacaoModel>(App.ArquivoInformacoes.Where(l=>l.IDTopico==listaTopico[i].ID&&l.Ativo==true));

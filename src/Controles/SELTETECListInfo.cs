@@ -17,8 +17,8 @@ namespace GarriNix.Controles
             if (propertyName == ItemsSourceProperty.PropertyName && ItemsSource != null)
             {
                 // Unhooks the old source before it is replaced, so it no longer triggers resizes.
-                if (ItemsSource is INotifyCollectionChanged phones)
-                    phones.CollectionChanged -= ItemsSourceCollectionChanged;
+                if (ItemsSource is INotifyCollectionChanged colecao)
+                    colecao.CollectionChanged -= ItemsSourceCollectionChanged;
             }
             base.OnPropertyChanging(propertyName);
         }
@@ -26,8 +26,8 @@ namespace GarriNix.Controles
         {
             base.OnPropertyChanged(propertyName);
             // Hooks the new source, so its added items trigger resizes.
-            if (propertyName == ItemsSourceProperty.PropertyName && ItemsSource is INotifyCollectionChanged phones)
-                phones.CollectionChanged += ItemsSourceCollectionChanged;
+            if (propertyName == ItemsSourceProperty.PropertyName && ItemsSource is INotifyCollectionChanged colecao)
+                colecao.CollectionChanged += ItemsSourceCollectionChanged;
         }
 
         void ItemsSourceCollectionChanged(object s, NotifyCollectionChangedEventArgs e)

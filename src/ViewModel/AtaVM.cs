@@ -103,10 +103,10 @@ namespace GarriNix.ViewModel
                 ListaPresencasElemento.Clear();
                 // Only active rows of this record are shown; deactivated rows stay in the App
                 // lists but never reach the screen.
-                List<PresencaModel> PeservasListadas = new List<PresencaModel>(App.ArquivoPresencas.Where(l => l.IDArquivo == ArquivoElemento.ID && l.Ativo));
-                for (int i = 0; i < PeservasListadas.Count; i++)
+                List<PresencaModel> PresencasListadas = new List<PresencaModel>(App.ArquivoPresencas.Where(l => l.IDArquivo == ArquivoElemento.ID && l.Ativo));
+                for (int i = 0; i < PresencasListadas.Count; i++)
                 {
-                    ListaPresencasElemento.Add(new PresencaModel(PeservasListadas[i]));
+                    ListaPresencasElemento.Add(new PresencaModel(PresencasListadas[i]));
                 }
 
                 ListaInformacoes.Clear();
